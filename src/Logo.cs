@@ -40,8 +40,10 @@ public class Logo : MonoBehaviour
             }
             else
             {
-                // A typeH of -1 means no pet has been chosen yet, i.e. a first launch.
-                if (MemoryCard.typeH == -1)
+                // A typeH of -1 means no pet has been chosen yet, i.e. a first launch; the choice
+                // is offered until a language is picked (Scene is -1 until then), then the Menu
+                // offers the pets.
+                if (MemoryCard.typeH == -1 && MemoryCard.Scene == -1)
                 {
                     Langs.SetActive(true);
                     Zenberix.SetActive(false);

@@ -303,6 +303,7 @@ public class _GameManager : MonoBehaviour {
 
 		// 10 is the value meaning no three-in-a-row bank this cycle.
 		if (bank != 10) {
+			Cam.GetComponent<CameraControl>().OneQuake();
 			GetScore(5, Guide);
 
 			if (Guide == 1 || Guide == 2) {

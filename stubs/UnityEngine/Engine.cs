@@ -104,7 +104,9 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) Frame();
         }
 
-        public static void Frame()
+        /// <summary>One frame; input, such as a click, is handled after the fixed steps and before
+        /// Update, as Unity does.</summary>
+        public static void Frame(Action input = null)
         {
             var waiting = routines.ToList();
             Time.deltaTime = FrameTime * Time.timeScale;
@@ -123,6 +125,7 @@ namespace UnityEngine
                 Each(live, "FixedUpdate");
             }
             Time.deltaTime = frameDelta;
+            input?.Invoke();
             Each(live, "Update");
             foreach (var call in invocations.ToList())
             {
