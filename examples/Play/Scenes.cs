@@ -196,6 +196,7 @@ public static class Scenes
         canvas.AddComponent<Canvas>();
         Background();
         GameObject camera = Obj("Camera");
+        camera.transform.localPosition = new Vector3(0, 0, -800);
         Camera cam = camera.AddComponent<Camera>();
         Add<CameraControl>(camera, c => c.Cam = cam);
 
