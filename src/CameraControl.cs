@@ -33,7 +33,8 @@ public class CameraControl : MonoBehaviour
     {
         if (Count == -1) return;    //Если эффект принят и уже исчерпан, то return         
         float i = (Time.time - StartTime) / 0.05f;      //Иначе осуществляется плавное перемещение между двумя позициями камеры
-        if (i <= 1.0) Cam.transform.localPosition = Vector3.Lerp(PrevPos, NextPos, i);  //вследствие чего "трясутся" объекты
-        else OneQuake();    //Когда плавное перемещение достигло крайней позиции, шаг камеры исчерпает себя и следует сбросить параметры
+        // Lerp clamps i, so a segment always ends at its position, the last one at rest.
+        Cam.transform.localPosition = Vector3.Lerp(PrevPos, NextPos, i);  //вследствие чего "трясутся" объекты
+        if (i > 1.0) OneQuake();    //Когда плавное перемещение достигло крайней позиции, шаг камеры исчерпает себя и следует сбросить параметры
     }
 }
