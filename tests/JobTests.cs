@@ -171,7 +171,7 @@ public class JobTests
         Assert.Contains("action=rating", Posts());
         Assert.Contains("Name: 1. Rex", Screen());
         LevelManager top = Get<LevelManager>();
-        Assert.NotEqual(new Vector3(0, 0, -800).ToString(), top.Cam.transform.localPosition.ToString());
+        Assert.InRange(top.Cam.transform.localPosition.y, -59f, -1f);
         Assert.True(top.Stars[0].Model.GetComponent<SpriteRenderer>().color.a < 1);
         Do("click Home", "wait 0.5");
         Assert.Contains("[Road]", Screen());

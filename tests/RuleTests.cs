@@ -53,9 +53,11 @@ public class RuleTests
         gm.GetPath(-1);
         Assert.Equal((2, 0), (path[0], path[1]));
         Do("wait 0.1");
-        Assert.NotEqual("(0, 0, -800)", gm.Cam.transform.localPosition.ToString());
+        Vector3 cam = gm.Cam.transform.localPosition;
+        Assert.NotEqual((0f, 0f), (cam.x, cam.y));
         Do("wait 0.5");
-        Assert.Equal("(0, 0, -800)", gm.Cam.transform.localPosition.ToString());
+        cam = gm.Cam.transform.localPosition;
+        Assert.Equal((0f, 0f, -800f), (cam.x, cam.y, cam.z));
         _GameManager.GameOn = true;
         gm.GetPath(1);
         gm.GetPath(0);
