@@ -103,7 +103,9 @@ public class JobTests
     public void PlayingAMissionWalksThePathAndCountsJewels()
     {
         _GameManager gm = Mission();
-        Assert.Contains("Stones: ", Screen());
+        Assert.Contains("Energy0: 100%", Screen());
+        Do("wait 0.3", "click LeftButton");
+        Assert.Equal((-1, 9), (gm.Players[0].Sign, gm.Players[0].Energy));
         PlayOut(40);
         Assert.True(global::Path.Progress > 0);
         Assert.True(gm.Players[0].Score > 0 && gm.Players[1].Score > 0);
@@ -151,7 +153,7 @@ public class JobTests
         Assert.Contains("Jewels: +" + jewels, Screen());
         Assert.True(MemoryCard.Levels[0].Complete);
         Assert.False(MemoryCard.Levels[1].Block);
-        Assert.Equal(1, MemoryCard.levelH);
+        Assert.Equal((1, jewels), (MemoryCard.levelH, MemoryCard.moneyH));
         Assert.Contains($"action=finish&mission=0&result={_GameManager.GameResult}&exp={steps}&score={jewels}", Posts());
         Assert.Contains("\"LvlComp0\":\"1\"", File.ReadAllText(System.Environment.GetEnvironmentVariable("PLAYERPREFS_PATH")));
 
