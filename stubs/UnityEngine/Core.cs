@@ -37,7 +37,6 @@ namespace UnityEngine
         static GameObject CopyTree(GameObject original, Dictionary<Object, Object> map, bool root)
         {
             var copy = new GameObject(original.name, root);
-            copy.SetActive(original.activeSelf);
             map[original] = copy;
             map[original.transform] = copy.transform;
             foreach (Component c in original.components.Skip(1))
