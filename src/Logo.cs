@@ -41,10 +41,11 @@ public class Logo : MonoBehaviour
             else
             {
                 // A typeH of -1 means no pet has been chosen yet, i.e. a first launch; the choice
-                // is offered until a language is picked (Scene is -1 until then), then the Menu
-                // offers the pets.
+                // is offered until a language is picked (Scene is -1 until then); this Intro then
+                // waits, and the one the pick reloads shows the story before the Menu offers the pets.
                 if (MemoryCard.typeH == -1 && MemoryCard.Scene == -1)
                 {
+                    intro = false;
                     Langs.SetActive(true);
                     Zenberix.SetActive(false);
                     Name.SetActive(false);

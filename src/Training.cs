@@ -45,6 +45,7 @@ public class Training : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(Click, new Vector3(0f, 0f, 0f), MemoryCard.Volume);
 		gameObject.SetActive(false);
 		BigTip = false;
-		_GameManager.Pause = true;
+		// Flipping the pending request cancels a pause that has not happened yet.
+		_GameManager.Pause = !_GameManager.Pause;
 	}
 }

@@ -11,6 +11,7 @@ public class JobTests
     public void LaunchPulsesTheLogoThenOpensTheHeroPanel()
     {
         Launch(NewPet());
+        Assert.DoesNotContain("[Eng]", Screen());
         Do("wait 1");
         Assert.InRange(Get<Logo>().Zenberix.GetComponent<Image>().color.a, 0.95f, 1f);
         Do("wait 1");
@@ -28,6 +29,8 @@ public class JobTests
         Do("wait 4.5");
         Assert.Contains("[Rus]", Screen());
         Do("click Rus", "wait 1");
+        Assert.Contains("Story: С древних времен", Screen());
+        Do("wait 3.5");
         string menu = Screen();
         Assert.Contains("PetName: Панда", menu);
         Assert.Contains("[Select] Выбрать", menu);

@@ -148,7 +148,8 @@ public class RuleTests
             Do("click GotIt", "wait 0.6", "click LeftButton");
             if (tip == 6) Assert.Equal(-1, gm.Players[1].Sign);
             if (tip == 7) Assert.Equal(1, gm.Players[1].Sign);
-            Do("wait 7.5");
+            // From the second tip on, Got it! comes in the frame after the tip appears.
+            for (int frame = 0; frame < 600 && !Training.BigTip; frame++) Do("wait 0.01");
         }
         Assert.False(Training.BigTip);
     }

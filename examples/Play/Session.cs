@@ -28,13 +28,15 @@ public static class Session
         }
     }
 
-    /// <summary>Starts the engine afresh and loads the first scene, Intro.</summary>
+    /// <summary>Starts the engine afresh and loads the first scene, Intro, running its Start as
+    /// Unity does before the first frame is drawn.</summary>
     public static void Launch(int seed)
     {
         Engine.Reset();
         UnityEngine.Random.InitState(seed);
         Scenes.Register();
         SceneManager.LoadScene("Intro");
+        Engine.Frame();
         Engine.Frame();
     }
 
