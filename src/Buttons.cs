@@ -38,7 +38,7 @@ public class Buttons : MonoBehaviour {
 			}
 			float Lim = 2;
 			gameObject.GetComponent<UnityEngine.UI.Image>().color =
-				Animo.EasyAnim(cLeft, new Vector4(1, 1, 1, .88f), (StartTime - Time.time)/Lim);
+				Animo.EasyAnim(cLeft, new Vector4(1, 1, 1, .88f), Mathf.Clamp01((Time.time - StartTime)/Lim));
 		}
 	}
 

@@ -275,7 +275,7 @@ public class _GameManager : MonoBehaviour {
 
 		// Maps result to a scoring owner: 0 and 4 give 0, 1 and 5 give 1, 2 gives 2, 3 and 6 give
 		// 3, which GetScore ignores.
-		Guide = result % 4;
+		Guide = result == 6? 3: result % 4;
 		TrafficG.GetComponent<Traffic>().Move(dir);
 
 		return result;

@@ -117,8 +117,8 @@ public class _MenuManager : MonoBehaviour
         MemoryCard.EnergyGrow();
         MemoryCard.SaveData();
         Level lvl = MemoryCard.Levels[MemoryCard.levelH];
-        // Strictly greater, so energy exactly equal to the level's Range is refused.
-        if (MemoryCard.energyH > lvl.Range)
+        // Energy equal to the level's Range is enough.
+        if (MemoryCard.energyH >= lvl.Range)
         {
             MemoryCard.SetEnergy(-lvl.Range, true);
             // Clearing the reference time means the next EnergyGrow grants nothing for time spent

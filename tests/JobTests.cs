@@ -109,6 +109,9 @@ public class JobTests
         Assert.Contains("Energy0: 100%", Screen());
         Do("wait 0.3", "click LeftButton");
         Assert.Equal((-1, 9), (gm.Players[0].Sign, gm.Players[0].Energy));
+        Do("click Help", "wait 3");
+        Assert.Equal("RGBA(1, 1, 1, 0.88)", gm.ButtonsG[0].GetComponent<Image>().color.ToString());
+        Do("click Help");
         PlayOut(40);
         Assert.True(global::Path.Progress > 0);
         Assert.True(gm.Players[0].Score > 0 && gm.Players[1].Score > 0);

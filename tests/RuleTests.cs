@@ -37,9 +37,10 @@ public class RuleTests
             Assert.Equal((score1, score2, mult1, mult2), (me.Score, mate.Score, me.Mult, mate.Mult));
             Assert.Equal(step == 2 ? (5, 5) : (energy1, energy2), (me.Energy, mate.Energy));
         }
-        me.Mult = 5;
+        me.Mult = mate.Mult = 5;
         gm.Result_Update(0, 0);
-        Assert.Equal(5, me.Mult);
+        gm.GetPath(0);
+        Assert.Equal((5, 5, 0, 0), (me.Mult, mate.Mult, me.Score, mate.Score));
     }
 
     [Fact]
