@@ -15,30 +15,30 @@ public class Buttons : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-		Vector4 cLeft = new Vector4(1, 1, 1, .88f);
+		Vector4 cTap = new Vector4(1, 1, 1, .88f);
 		if (Selected == -1) {
-			gameObject.GetComponent<UnityEngine.UI.Image>().color = cLeft;
+			gameObject.GetComponent<UnityEngine.UI.Image>().color = cTap;
 		} else {
 			switch(Selected) {
 				case 0:
-					cLeft = new Vector4(.4f, 1, .4f, .88f);
+					cTap = new Vector4(.4f, 1, .4f, .88f);
 					break;
 				case 1:
-					cLeft = new Vector4(1, .4f, .4f, .88f);
+					cTap = new Vector4(1, .4f, .4f, .88f);
 					break;
 				case 2:
 					// State 2 means both sides chose this button; it flashes green and red each
 					// half second.
 					if (_GameManager.CurTime % 1 < .5) {
-						cLeft = new Vector4(.4f, 1, .4f, .88f);
+						cTap = new Vector4(.4f, 1, .4f, .88f);
 					} else {
-						cLeft = new Vector4(1, .4f, .4f, .88f);
+						cTap = new Vector4(1, .4f, .4f, .88f);
 					}
 					break;
 			}
 			float Lim = 2;
 			gameObject.GetComponent<UnityEngine.UI.Image>().color =
-				Animo.EasyAnim(cLeft, new Vector4(1, 1, 1, .88f), Mathf.Clamp01((Time.time - StartTime)/Lim));
+				Animo.EasyAnim(cTap, new Vector4(1, 1, 1, .88f), Mathf.Clamp01((Time.time - StartTime)/Lim));
 		}
 	}
 

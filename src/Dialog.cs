@@ -12,30 +12,30 @@ public class Dialog : MonoBehaviour //Класс для диалогов
         // Row num of Local.Dialogs for the current language holds the title, body, OK label and No
         // label. An empty label hides that button.
         string name, text, ok, no;
-        bool X, Y;
+        bool hasOk, hasNo;
         name = Local.Dialogs[Local.Lang, num, 0];   //Загрузка по номеру данных
         text = Local.Dialogs[Local.Lang, num, 1]; //Имя, текст и есть ли кнопки
         ok = Local.Dialogs[Local.Lang, num, 2];
         no = Local.Dialogs[Local.Lang, num, 3];
-        X = ok != string.Empty; Y = no != string.Empty;
+        hasOk = ok != string.Empty; hasNo = no != string.Empty;
         this.gameObject.SetActive(true);    //Показ диалога
         DName.GetComponent<Text>().text = name;
         DText.GetComponent<Text>().text = text;
-        DOK.SetActive(X);       //Исчезновение отсутствующей кнопки
-        DNO.SetActive(Y);
+        DOK.SetActive(hasOk);       //Исчезновение отсутствующей кнопки
+        DNO.SetActive(hasNo);
         DOK.GetComponentsInChildren<Text>()[0].text = ok;   //Соединение текста кнопки
         DNO.GetComponentsInChildren<Text>()[0].text = no;
         // A single button is centred. With both, OK goes right at x = 200 and No left at x = -200.
         // With neither, no button is shown, so Ok and No cannot close the dialog.
-        if (X && !Y)    //Расположение по центру оставшейся кнопки
+        if (hasOk && !hasNo)    //Расположение по центру оставшейся кнопки
         {
             DOK.transform.localPosition = new Vector3(0f, DOK.transform.localPosition.y, DOK.transform.localPosition.z);
         }
-        if (!X && Y)
+        if (!hasOk && hasNo)
         {
             DNO.transform.localPosition = new Vector3(0f, DNO.transform.localPosition.y, DNO.transform.localPosition.z);
         }
-        if (X && Y)     //Сдвиг кнопок по краям двух диалогов
+        if (hasOk && hasNo)     //Сдвиг кнопок по краям двух диалогов
         {
             DOK.transform.localPosition = new Vector3(200f, DOK.transform.localPosition.y, DOK.transform.localPosition.z);
             DNO.transform.localPosition = new Vector3(-200f, DNO.transform.localPosition.y, DNO.transform.localPosition.z);

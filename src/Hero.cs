@@ -103,12 +103,12 @@ public class Hero: MonoBehaviour {
         if (curEmo != type) {
             // Each emotion owns three consecutive sprites, type*3 to type*3+2; these start
             // transparent before fading in.
-            HashSet<int> Old = new HashSet<int>(new int[]{type * 3, type * 3 + 1, type * 3 + 2}); 
+            HashSet<int> Now = new HashSet<int>(new int[]{type * 3, type * 3 + 1, type * 3 + 2}); 
             if (oldEmo >= 0 && oldEmo < 4) {
                 Fluids[oldEmo].GetComponent<ParticleSystem>().Stop(true, ParticleSystemStopBehavior.StopEmitting);
             }
             for (int i = 0; i < Sprites.Length; ++i) {
-                if (Old.Contains(i)) {
+                if (Now.Contains(i)) {
                     Sprites[i].GetComponent<SpriteRenderer>().color = new Vector4(1, 1, 1, 0);
                     Sprites[i].SetActive(true);
                 }

@@ -133,7 +133,7 @@ public class MemoryCard : MonoBehaviour
             levelH += t;
             // Flags the menu to post a levelUp event and show the congratulations dialog on its
             // next TurnMode.
-            _MenuManager.Error = 1;
+            _MenuManager.LevelUp = 1;
         }
     }
 

@@ -24,7 +24,7 @@ public class _MenuManager : MonoBehaviour
 
     public AudioClip Click;
     public AudioClip Music;
-    public static int Error = 0;
+    public static int LevelUp = 0;
     
     void Start()
     {
@@ -63,13 +63,13 @@ public class _MenuManager : MonoBehaviour
         Dialog.transform.SetAsLastSibling();
         Dialog.SetActive(false);
 
-        // Error is set by SetLevel during play and consumed here, so the level-up dialog appears
+        // LevelUp is set by SetLevel during play and consumed here, so the level-up dialog appears
         // once on returning to the menu.
-        if (Error != 0)
+        if (LevelUp != 0)
         {
             StartCoroutine(MemoryCard.Post(new string[,] { { "action", "levelUp" }, { "level", MemoryCard.levelH + "" } }));
             Dialog.GetComponent<Dialog>().Show(2);
-            Error = 0;
+            LevelUp = 0;
         }
     }
 

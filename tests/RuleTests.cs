@@ -178,7 +178,7 @@ public class RuleTests
         MemoryCard.SetLevel(0);
         MemoryCard.SetExp(0);
         MemoryCard.SetExp(40, true);
-        Assert.Equal((1, 25, 1), (MemoryCard.levelH, MemoryCard.expH, _MenuManager.Error));
+        Assert.Equal((1, 25, 1), (MemoryCard.levelH, MemoryCard.expH, _MenuManager.LevelUp));
         MemoryCard.SetExp(0, true);
         Assert.Equal((2, 5), (MemoryCard.levelH, MemoryCard.expH));
 

@@ -46,7 +46,7 @@ static class World
         MemoryCard.selectMode = MemoryCard.typeH == -1;
         MemoryCard.EnergyGrow();
         LevelManager.Loaded = false;
-        LevelManager.Error = _MenuManager.Error = 0;
+        LevelManager.Error = _MenuManager.LevelUp = 0;
         Posts();
         Session.Launch(1);
         return save;
