@@ -89,15 +89,15 @@ public class Animo //Класс, реализующий метод, которы
     }
     public static Vector3 EasyAnim(Vector3 v1, Vector3 v2, float t)
     {   //Параметры: начальное значение, конечное значение, прогресс анимации
-        return new Vector3(v1.x + (v2.x - v1.x) * Animo.EasyInOut(t), v1.y + (v2.y - v1.y) * Animo.EasyInOut(t),
-                                                        v1.z + (v2.z - v1.z) * Animo.EasyInOut(t));
+        return new Vector3(v1.x + (v2.x - v1.x) * EasyInOut(t), v1.y + (v2.y - v1.y) * EasyInOut(t),
+                                                        v1.z + (v2.z - v1.z) * EasyInOut(t));
     }
     public static Vector4 EasyAnim(Vector4 v1, Vector4 v2, float t)
     {   //Параметры: начальное значение, конечное значение, прогресс анимации
         return new Vector4(
-            v1.x + (v2.x - v1.x) * Animo.EasyInOut(t), v1.y + (v2.y - v1.y) * Animo.EasyInOut(t),
-                                                        v1.z + (v2.z - v1.z) * Animo.EasyInOut(t),
-                                                         v1.w + (v2.w - v1.w) * Animo.EasyInOut(t)
+            v1.x + (v2.x - v1.x) * EasyInOut(t), v1.y + (v2.y - v1.y) * EasyInOut(t),
+                                                        v1.z + (v2.z - v1.z) * EasyInOut(t),
+                                                         v1.w + (v2.w - v1.w) * EasyInOut(t)
         );
     }
 }
@@ -169,13 +169,13 @@ public class BackAnim : MonoBehaviour //Основной класс фоново
         for (int i = 0; i < Clouds.Length; i++)     //Инициализация облаков
         {
             Clouds[i] = new CloudC();       //Загрузка новой структуры в список
-            Clouds[i].Model = GameObject.Instantiate(Cloud) as GameObject;  //Предварительное копирование самой модели
+            Clouds[i].Model = GameObject.Instantiate(Cloud);  //Предварительное копирование самой модели
             Clouds[i].Model.transform.SetParent(Back.transform, false);     //И перемещение под верхний элемент
             // Init places the cloud at its start. The random Progress and the immediate Move then
             // spread the first six clouds across the sky. Elapsed time is about zero here, so Move
             // only applies that position.
             Clouds[i].Init(500f, 1600f, 1000f, 24f);                        //Их инициализация
-            Clouds[i].Progress = UnityEngine.Random.Range(0f, 1f);          //и анимация
+            Clouds[i].Progress = Random.Range(0f, 1f);          //и анимация
             Clouds[i].Move(true);
         };
     }
@@ -183,7 +183,7 @@ public class BackAnim : MonoBehaviour //Основной класс фоново
     {
         float current;  //Если cейчас игра - то current текущее время игры
         if (MemoryCard.Scene == 2) current = _GameManager.CurTime;
-        else current = UnityEngine.Time.time - StartTime;
+        else current = Time.time - StartTime;
         // TimeOut is recomputed on every step, so it turns back off if current drops below Day.
         if (current / Day > 1f) TimeOut = true;
         else TimeOut = false;
@@ -204,26 +204,26 @@ public class BackAnim : MonoBehaviour //Основной класс фоново
                             (float)(System.Math.Sin((System.Math.PI * current) / Day) * 480f) + 1450, 50f);
                 // A turn tween runs whenever Direction or Turn differs from its last settled
                 // value. The old values are stored only when the tween ends.
-                if ((this.OldDirection != BackAnim.Direction) || (OldTurn != BackAnim.Turn))    //Если текущие и предыдущие направления
+                if ((OldDirection != Direction) || (OldTurn != Turn))    //Если текущие и предыдущие направления
                 {           //не совпадают, то выполняется анимация поворота фона
                     // AnimTime = 0 means no tween is in progress.
                     if (AnimTime == 0f) AnimTime = Time.time; //Запоминание времени начала анимации
                     float Value = Time.time - AnimTime;
                     if (Value < Speed)  //Разница ниже скорости, то есть анимация еще продолжается
                     {   //Анимация от предыдущего угла поворота (Angle * OldTurn) к новому (Angle * Turn) через Animo.EasyAnim
-                        Back.transform.localEulerAngles = Animo.EasyAnim(new Vector3(0f, (float)(this.Angle * this.OldTurn), 0f),
-                            new Vector3(0f, (float)(this.Angle * BackAnim.Turn), 0f), Value / Speed);
+                        Back.transform.localEulerAngles = Animo.EasyAnim(new Vector3(0f, Angle * OldTurn, 0f),
+                            new Vector3(0f, Angle * Turn, 0f), Value / Speed);
                         //Для солнца обратный поворот, чтобы оставалось на месте
-                        Sun.transform.localEulerAngles = Animo.EasyAnim(new Vector3(0f, (float)(-this.Angle * this.OldTurn), 0f),
-                            new Vector3(0f, (float)(-this.Angle * BackAnim.Turn), 0f), Value / Speed);
+                        Sun.transform.localEulerAngles = Animo.EasyAnim(new Vector3(0f, -Angle * OldTurn, 0f),
+                            new Vector3(0f, -Angle * Turn, 0f), Value / Speed);
                     }
                     else
                     {
                         // The tween has finished. Latching the new values stops the check above
                         // firing until the next change.
-                        this.OldDirection = BackAnim.Direction;
-                        this.OldTurn = BackAnim.Turn;
-                        this.AnimTime = 0f;
+                        OldDirection = Direction;
+                        OldTurn = Turn;
+                        AnimTime = 0f;
                     }
                 }
             }

@@ -43,15 +43,14 @@ public class Buttons : MonoBehaviour {
 	}
 
 	void OnMouseDown () {
-		int ID_Old = ID;
-		bool r = Player1.Click(ID_Old);
+		bool r = Player1.Click(ID);
 		if (Training.TipsOn && r) {
 			if (Training.CurTip == 6) {
-				Player2.Click(ID_Old);
+				Player2.Click(ID);
 			}
 			if (Training.CurTip == 7) {
 				// Tutorial step 7 forces the opponent onto a different button for the demo.
-				Player2.Click(ID_Old == -1? 1: -1);
+				Player2.Click(ID == -1? 1: -1);
 			}
 		}
 	}

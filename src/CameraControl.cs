@@ -17,15 +17,15 @@ public class CameraControl : MonoBehaviour
     public void OneQuake()
     {
         // A call from idle starts a shake. Update then calls this at the end of each segment.
-        this.Count++;       //Счетчик сдвигов
+        Count++;       //Счетчик сдвигов
         if (Count == Limit) Count = -1; //Если достигнут предел, то эффект исчерпывается, если нет, то,
         else
         {   //наоборот, следует загрузить новые крайние позиции (чтобы сдвиг был достигнут относительно исходной позиции камеры).
-            PrevPos = new Vector3(NextPos.x, NextPos.y, NextPos.z);     //Иначе происходит плавное возвращение в стартовую позицию.
+            PrevPos = NextPos;     //Иначе происходит плавное возвращение в стартовую позицию.
             // A shake is six 0.05-second segments, 0.3 s in all. Five move to random offsets
             // within ±20, and the last returns to DefPos, so the next shake starts from rest.
-            NextPos = (Count + 1 == Limit) ? (new Vector3(DefPos.x, DefPos.y, DefPos.z)) :  //Если следующий сдвиг будет последним, то перед эффектом
-                (new Vector3(UnityEngine.Random.Range(-20f, 20f), UnityEngine.Random.Range(-20f, 20f), -800f)); //нужно скорректировать предыдущий сдвиг - вернуть
+            NextPos = (Count + 1 == Limit) ? DefPos :  //Если следующий сдвиг будет последним, то перед эффектом
+                (new Vector3(Random.Range(-20f, 20f), Random.Range(-20f, 20f), -800f)); //нужно скорректировать предыдущий сдвиг - вернуть
             StartTime = Time.time;                                                                      //стартовую позицию
         }
     }

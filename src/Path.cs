@@ -37,16 +37,16 @@ public class Path : MonoBehaviour {
 	}
 	
 	public bool SetProgress (int r, int o) {
-		int p = Path.Players[o];
+		int p = Players[o];
 		// Fills r cells from this side's current count; left side grows from index 0, right side
 		// from Range-1 inward.
 		for (int i = p; i < p + r; i++) {
 			Steps[o == 0? i: Range - i - 1].GetComponent<UnityEngine.UI.Image>().color = (o == 0? Green: Red);
-			Path.Players[o] ++;
-			Path.Progress ++;
+			Players[o]++;
+			Progress++;
 			// Returns false the moment both sides together fill all Range cells, even mid-loop, so
 			// remaining steps of r are dropped.
-			if (Path.Progress == Range) {
+			if (Progress == Range) {
 				return false;
 			}
 		}

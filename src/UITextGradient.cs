@@ -10,8 +10,7 @@ public class UITextGradient : BaseMeshEffect    //в двух крайних ц�
     public Color m_color2 = Color.white;
     public override void ModifyMesh(VertexHelper vh)    //Стандартный метод изменения полигонов объекта - окраска в данном случае
     {
-        if (!this.enabled) return;     
-        Rect r = base.graphic.rectTransform.rect;           //Прямоугольник
+        if (!enabled) return;     
         var dir = UIGradientUtils.RotationDir(m_angle);     
         var localPositionMatrix = UIGradientUtils.LocalPositionMatrix(new Rect(0, 0, 1, 1), dir);
         UIVertex vertex = new UIVertex(); //Вершина

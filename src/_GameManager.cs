@@ -323,8 +323,7 @@ public class _GameManager : MonoBehaviour {
 
 	public void DrawMult () {
 		for (int i = 0; i <= 1; i++) {
-			string t = Players[i].DrawMult();
-			MultText[i].GetComponent<Text>().text = t;
+			MultText[i].GetComponent<Text>().text = Players[i].DrawMult();
 		}
 	}
 

@@ -55,7 +55,7 @@ public class _MenuManager : MonoBehaviour
         nameG.GetComponent<Text>().text = MemoryCard.nameH;
         // levelH past the end of Llimits would throw here, since SetExp allows levelH to reach
         // Llimits.Length.
-        starG.GetComponent<Image>().fillAmount = (float)MemoryCard.expH / (float)MemoryCard.Llimits[MemoryCard.levelH];
+        starG.GetComponent<Image>().fillAmount = (float)MemoryCard.expH / MemoryCard.Llimits[MemoryCard.levelH];
 
         // Ticks once per energy point of growth; at 0.25 per second it runs every 4 seconds.
         InvokeRepeating("SetEnergy", 0.0f, 1/MemoryCard.energyGSH);
@@ -77,7 +77,7 @@ public class _MenuManager : MonoBehaviour
     {
         MemoryCard.EnergyGrow();
         MemoryCard.SaveData();
-        energyG.GetComponent<Image>().fillAmount = (float)MemoryCard.energyH / (float)MemoryCard.energyMaxH;
+        energyG.GetComponent<Image>().fillAmount = (float)MemoryCard.energyH / MemoryCard.energyMaxH;
     }
 
     public void LClick()

@@ -155,13 +155,11 @@ namespace UnityEngine
     /// <summary>Every object carries one, as UI objects do; anchoredPosition is its local x and y.</summary>
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 anchoredPosition
         {
             get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 
     public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }

@@ -23,7 +23,6 @@ namespace UnityEngine.UI
     {
         Color tint = Color.white;
         public Color color { get => tint; set { tint = value; SetVerticesDirty(); } }
-        public RectTransform rectTransform => (RectTransform)transform;
         public void SetVerticesDirty() => Engine.dirty.Add(this);
         internal virtual void Rebuild() { }
     }
