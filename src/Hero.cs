@@ -67,7 +67,7 @@ public class Hero: MonoBehaviour {
                 if (emCount[i] > 2) {
                     StartCoroutine(MemoryCard.Post(new string[,]{
                         {"action", "caress"},
-                        {"emo", string.Concat(i, string.Empty)}
+                        {"emo", i + ""}
                     }));
                     ShowEmo(i, true);
                     emCount[i] -= 2;

@@ -46,7 +46,7 @@ public class _GameManager : MonoBehaviour {
         Debug.Log("Game Start");
         StartCoroutine(MemoryCard.Post(new string[,]{
             {"action", "start"},
-            {"mission", string.Concat(Level, string.Empty)}
+            {"mission", Level + ""}
         }));
 
         bankScore = 0;
@@ -339,7 +339,7 @@ public class _GameManager : MonoBehaviour {
 				score.GetComponent<AddScore>().transform.SetParent(UICanv.transform, false);
 
 				Players[o].Score += val;
-				GO_ScoreAllP[o].GetComponent<Text>().text = string.Empty + Players[o].Score;
+				GO_ScoreAllP[o].GetComponent<Text>().text = Players[o].Score + "";
 
 
 			} else if (o == 2) {
@@ -348,14 +348,14 @@ public class _GameManager : MonoBehaviour {
 				score0.GetComponent<AddScore>().Init("+" + val0, 0);
 				score0.GetComponent<AddScore>().transform.SetParent(UICanv.transform, false);
 				Players[0].Score += val0;
-				GO_ScoreAllP[0].GetComponent<Text>().text = string.Empty + Players[0].Score;
+				GO_ScoreAllP[0].GetComponent<Text>().text = Players[0].Score + "";
 
 				int val1 = val * (Training.MultOn? Players[1].MultVal(): 1);
 				GameObject score1 = Instantiate(AddScore);
 				score1.GetComponent<AddScore>().Init("+" + val1, 1);
 				score1.GetComponent<AddScore>().transform.SetParent(UICanv.transform, false);
 				Players[1].Score += val1;
-				GO_ScoreAllP[1].GetComponent<Text>().text = string.Empty + Players[1].Score;
+				GO_ScoreAllP[1].GetComponent<Text>().text = Players[1].Score + "";
 
 			}
 		}
