@@ -23,7 +23,7 @@ public class AI : MonoBehaviour {
 
 //choice from 1:[0, 1, 100]
 
-		//[01a]	if 0 != 1
+		// if 0 != 1
 		if (Row[1, 0] == Row[6, 0] && Row[1, 0] == Row[7, 0]) {	// [0*1%]
 			val1 += 4;
 		}
@@ -48,7 +48,7 @@ public class AI : MonoBehaviour {
 		    val2 += 5;
 		}
 
-		//[01b]	Energy < 6
+		// Energy < 6
 		if (Me.Mult > 5) {
 			val1 += 4;
 			val2 += 4;
@@ -60,14 +60,14 @@ public class AI : MonoBehaviour {
 			val0 += 6;
 		}
 
-		//[01d]	self < enemy
+		// self < enemy
 
 		if (Path.Players[Me.ID] < Path.Players[Op.ID]) {	// [0?0?]i > q; [11?0]q > i
 			if (Row[1, 0] != Row[6, 0] && Row[6, 0] == Row[7, 0] && Row[6, 0] != -1) 
 				val1 += 5;
 		}
 
-		//[01e]	Guide of enemy
+		// Guide of enemy
 		if (Row[1, 0] != Row[8, 0] && Row[8, 0] == Row[9, 0] && Row[9, 0] != -1) {	// [***1&]
 			val1 += 15;
 			val0 += 8;
